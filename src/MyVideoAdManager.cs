@@ -1,0 +1,105 @@
+using UnityEngine;
+using System;
+using System.Globalization;
+
+public class MyVideoAdManager : MonoBehaviour 
+{	
+	public UILabel TopBarCoinLabel;
+	public MyVungleManager VungleManager;
+	public MyFlurryManager FlurryManager;
+	public MyAdColonyManager AdColonyManager;
+	public MyTapjoyManager TapjoyManager;
+	
+	public void ShowVideo_TryAnother(string from)
+	{		
+		if(verifyIfPlayVideo())
+		{
+			if(String.Equals(from, "flurry"))
+			{
+				AdColonyManager.Initialize();
+				AdColonyManager.PlayVideo();
+			}
+			else if(String.Equals(from, "adcolony"))
+			{
+				VungleManager.PlayVideo();
+			}
+			else if(String.Equals(from, "vungle"))
+			{
+				TapjoyManager.PlayVideo();
+			}
+			else if(String.Equals(from, "tapjoy"))
+			{
+				GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenToastMessage(Localization.Get("AdColonyTryTomorrow"));
+			}
+		}
+		else
+		{
+			GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenToastMessage(Localization.Get("AdColonyTryTomorrow"));
+		}
+	}
+	
+	public void ShowVideo()
+	{		
+		if(verifyIfPlayVideo())
+		{
+			FlurryManager.PlayVideo();
+		}
+		else
+		{
+			GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenToastMessage(Localization.Get("AdColonyTryTomorrow"));
+		}
+	}
+	
+	public void giveCoinsForPlayingVideo()
+	{
+		int currentCoin = MyPlayerPrefsManager.loadCoin();
+		MyPlayerPrefsManager.saveCoin(currentCoin + 30);
+		if(TopBarCoinLabel != null && TopBarCoinLabel.enabled)
+		{
+			TopBarCoinLabel.text = (currentCoin+30).ToString();
+		}
+		
+		MyPlayerPrefsManager.saveVideoPlayTimes(MyPlayerPrefsManager.loadVideoPlayTimes() + 1); //increments 1
+	}
+	
+	public bool verifyIfPlayVideo()
+	{
+		DateTime dailyFreeCoin_DateTime, lastSaved_DateTime;
+		string dailyFreeCoin_String, lastSaved_String;
+		string format = "MM-dd-yy hh:mm:ss";
+		
+		dailyFreeCoin_String = DateTime.Now.ToString(format, CultureInfo.InvariantCulture);
+		dailyFreeCoin_DateTime = DateTime.ParseExact(dailyFreeCoin_String, format, CultureInfo.InvariantCulture);
+		
+		//if first time playing
+		lastSaved_String = MyPlayerPrefsManager.loadLastVideoDateTime();
+		if(lastSaved_String.Equals(string.Empty))
+		{
+			MyPlayerPrefsManager.saveVideoPlayTimes(0);
+			MyPlayerPrefsManager.saveLastVideoDateTime(dailyFreeCoin_String);
+			return true;
+		}
+		
+		lastSaved_DateTime = DateTime.ParseExact(lastSaved_String, format, CultureInfo.InvariantCulture);
+		
+		if(lastSaved_DateTime.Date < dailyFreeCoin_DateTime.Date)
+		{
+			MyPlayerPrefsManager.saveVideoPlayTimes(0);
+			MyPlayerPrefsManager.saveLastVideoDateTime(dailyFreeCoin_String);
+			return true;
+		}
+		else if(lastSaved_DateTime.Date > dailyFreeCoin_DateTime.Date)
+		{
+			MyPlayerPrefsManager.saveLastVideoDateTime(dailyFreeCoin_String);
+			return false;
+		}
+		
+		int videoTimes = MyPlayerPrefsManager.loadVideoPlayTimes();
+		if(videoTimes < 5)
+		{
+			return true;
+		}
+		
+		return false;
+	}
+}
