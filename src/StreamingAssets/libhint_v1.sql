@@ -1,0 +1,2 @@
+-- The hint database (MyGameConstants.FILE_HINT_NAME): nothing reads it, so it holds nothing.
+VACUUM;
