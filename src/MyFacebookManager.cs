@@ -12,6 +12,12 @@ public class MyFacebookManager : MonoBehaviour {
     public UILabel TopBarCoinLabel;
     public UIButton FacebookAppShareButton;
 
+    private void Start()
+    {
+        // A share already rewarded on an earlier start keeps its button disabled.
+        FacebookAppShareButton.isEnabled = MyPlayerPrefsManager.loadIfSharedAppUsingFacebook() == 0;
+    }
+
 	/// <summary>
 	/// One tap can end in the feed dialog: init's callback logs in, and login's callback opens the
 	/// feed.
