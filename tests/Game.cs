@@ -21,10 +21,11 @@ public static class Game
     }
 
     /// <summary>Starts the game again on the same persistent folder.</summary>
-    public static void Restart()
+    public static void Restart(Action beforeStart = null)
     {
         UnityEngine.Debug.quiet = true;
         Engine.Reset(Folder);
+        if (beforeStart != null) beforeStart();
         Scene.Build();
         Engine.Run(1);
     }
@@ -61,6 +62,26 @@ public static class Game
         foreach (char c in letters.Distinct().Where(char.IsLetter))
             Click((MyGameConstants.PREFIX_OPTION_ID + c - 'A').ToString());
     }
+
+    /// <summary>Runs SQL on the game's copy of a database in the persistent folder.</summary>
+    public static void Sql(string file, string sql)
+    {
+        var db = new MyDatabaseManager("URI=file:" + Path.Combine(Folder, file));
+        db.ExecuteQuery(sql);
+        db.CloseSqlConnection();
+    }
+
+    /// <summary>What the game prints to standard output while the action runs.</summary>
+    public static string Output(Action action)
+    {
+        TextWriter before = Console.Out;
+        var output = new StringWriter();
+        Console.SetOut(output);
+        try { action(); } finally { Console.SetOut(before); }
+        return output.ToString();
+    }
+
+    public static int Balloons { get { return GameObject.Find("/UI Root/Camera/PlayScreen").GetComponent<MyPlayScreenManager>().Balloon.Count(b => b.activeSelf); } }
 
     /// <summary>Guesses every letter of the current answer.</summary>
     public static void Solve() { Guess(Question.answerInString); }

@@ -1,0 +1,398 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using TapjoyUnity;
+using UnityEngine;
+using Xunit;
+
+/// <summary>One test a job of the game, as a player runs it.</summary>
+public class JobsTest
+{
+    [Fact]
+    public void Job01_Launch_GrantsCoinsAndHeartsOnceAndCopiesTheDatabases()
+    {
+        Game.Start();
+        Assert.False(Game.Visible("SplashScreen"));
+        Assert.True(Game.Visible("StartScreen"));
+        Assert.Equal(1000 + MyGameConstants.COIN_FREE_PER_DAY, Game.Coins);
+        Assert.Equal(10, MyPlayerPrefsManager.loadHeart());
+        Assert.Equal("English", MyPlayerPrefsManager.loadLanguage());
+        foreach (string file in new[] { MyGameConstants.FILE_QUESTION_NAME, MyGameConstants.FILE_GAMESTATE_NAME, MyGameConstants.FILE_HINT_NAME })
+            Assert.True(File.Exists(Path.Combine(Game.Folder, file)), file);
+
+        // A second start keeps coins and game state, rewrites the questions and grants nothing.
+        MyPlayerPrefsManager.saveCoin(5);
+        MyDatabaseManager.SaveLastPlayLevelToDB(2, 2, 2);
+        Game.Sql(MyGameConstants.FILE_QUESTION_NAME, "Delete from QUESTION");
+        Game.Restart();
+        Assert.Equal(5, Game.Coins);
+        Assert.Equal(new[] { 2, 2, 2 }, MyDatabaseManager.loadLastPlayLevelFromDB());
+        Assert.Equal(4, MyDatabaseManager.LoadNumberOfLevelsFromDB(1));
+    }
+
+    [Fact]
+    public void Job02_DailyFreeCoins_OncePerDay()
+    {
+        Game.Start();
+        Assert.True(Game.Visible("DailyFreeCoinDialogBox"));
+        Game.Click("CloseButton");
+        Assert.False(Game.Visible("DailyFreeCoinDialogBox"));
+        int coins = Game.Coins;
+
+        Game.Restart();
+        Assert.False(Game.Visible("DailyFreeCoinDialogBox"));
+        Assert.Equal(coins, Game.Coins);
+
+        string format = "ddd dd MMM h:mm tt yyyy";
+        MyPlayerPrefsManager.saveLastFreeCoinDateTime(DateTime.Now.AddDays(-1).ToString(format, CultureInfo.InvariantCulture));
+        Game.Restart();
+        Assert.True(Game.Visible("DailyFreeCoinDialogBox"));
+        Assert.Equal(coins + 30, Game.Coins);
+
+        // A saved date ahead of today pays nothing and is set back to today.
+        MyPlayerPrefsManager.saveLastFreeCoinDateTime(DateTime.Now.AddDays(2).ToString(format, CultureInfo.InvariantCulture));
+        Game.Restart();
+        Assert.False(Game.Visible("DailyFreeCoinDialogBox"));
+        Assert.Equal(coins + 30, Game.Coins);
+        Assert.Equal(DateTime.Now.Date, DateTime.ParseExact(MyPlayerPrefsManager.loadLastFreeCoinDateTime(), format, CultureInfo.InvariantCulture).Date);
+    }
+
+    [Fact]
+    public void Job03_SoundOnOff_KeptInPrefs()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Click("SoundOnButton");
+        Assert.True(AudioListener.pause);
+        Assert.True(Game.Visible("StartScreen/SoundOffButton"));
+        Assert.Equal("", Game.Output(() => Game.Click("StartButton")));
+
+        Game.Restart();
+        Assert.True(AudioListener.pause);
+        Assert.True(Game.Visible("StartScreen/SoundOffButton"));
+        Game.Click("SoundOffButton");
+        Assert.False(AudioListener.pause);
+        Assert.Equal(0, MyPlayerPrefsManager.loadSoundVolume());
+        Assert.True(Game.Visible("StartScreen/SoundOnButton"));
+    }
+
+    [Fact]
+    public void Job04_ChooseCategory_ShowsSolvedOfAllLevelsForEachCategory()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Click("StartButton");
+        Assert.Equal("Choose a category", Game.Text("TopBar/LevelLabel"));
+        MyStageButtonManager[] buttons = GameObject.Find("/UI Root/Camera/ChooseCategoryScreen").GetComponentsInChildren<MyStageButtonManager>();
+        Assert.Equal(MyGameConstants.CATEGORY_NAMES, buttons.Select(b => b.StageText).ToArray());
+        Assert.All(buttons, b => Assert.Equal("0/4", b.StageProgressBarText));
+
+        Game.Sql(MyGameConstants.FILE_GAMESTATE_NAME, "Insert into SolvedLevels values (2, 1, 1)");
+        Game.Back();
+        Game.Click("StartButton");
+        Assert.Equal("1/4", buttons[1].StageProgressBarText);
+        Assert.Equal(0.25f, buttons[1].StageProgressValue);
+    }
+
+    [Fact]
+    public void Job05_ChooseStage_ShowsTheCategorysStagesAndLeadsToThatStagesLevels()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Sql(MyGameConstants.FILE_GAMESTATE_NAME, "Insert into SolvedLevels values (2, 1, 1), (2, 1, 2), (2, 2, 2)");
+        Game.Click("StartButton");
+        Game.Click("Category02");
+        Assert.True(Game.Visible("ChooseStageScreen"));
+        MyStageButtonManager[] stages = GameObject.Find("/UI Root/Camera/ChooseStageScreen").GetComponentsInChildren<MyStageButtonManager>();
+        Assert.Equal(new[] { "5001", "5002" }, stages.Select(s => s.name).ToArray());
+        Assert.Equal(new[] { "2/2", "1/2" }, stages.Select(s => s.StageProgressBarText).ToArray());
+        Assert.Equal(new[] { true, false }, stages.Select(s => s.checkLockImage.enabled).ToArray());
+        Assert.Equal("Stage 2", stages[1].StageText);
+
+        Game.Click("5002");
+        Assert.True(Game.Visible("ChooseLevelScreen"));
+        Assert.Equal(2, MyPlayerPrefsManager.loadStageToPlay());
+        MyLevelButtonManager[] levels = GameObject.Find("/UI Root/Camera/ChooseLevelScreen").GetComponentsInChildren<MyLevelButtonManager>();
+        Assert.Equal(new[] { false, true }, levels.Select(l => l.IsSolvedLevel).ToArray());
+    }
+
+    [Fact]
+    public void Job06_ChooseLevel_ClickPlaysThatLevel()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(12, 2, 2);
+        Assert.True(Game.Visible("PlayScreen"));
+        Assert.Equal("Level: 12-2-2", Game.Text("TopBar/LevelLabel"));
+        Assert.Equal("ITALY", Game.Question.answerInString);
+        Assert.Equal(new[] { 12, 2, 2 }, MyDatabaseManager.loadLastPlayLevelFromDB());
+    }
+
+    [Fact]
+    public void Job07_Continue_ResumesTheLastPlayedLevel()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(3, 2, 1);
+        Game.Restart();
+        Game.Click("ContinueButton");
+        Assert.True(Game.Visible("PlayScreen"));
+        Assert.Equal("VOLKSWAGEN", Game.Question.answerInString);
+    }
+
+    [Fact]
+    public void Job08_PlayAQuestion_RightLetterShowsWrongLetterPopsABalloon()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(2, 1, 2);
+        Assert.Equal("Category: Animals\n\nA black and white bear that eats bamboo.", Game.Text("PlayScreen/Question"));
+        Assert.Equal(10, Game.Balloons);
+        Assert.Contains("_ _ _ _ _", Program.Show());
+
+        Game.Guess("A");
+        Assert.Contains("_ A _ _ A", Program.Show());
+        Assert.Equal(10, Game.Balloons);
+        Assert.False(Game.Visible("PlayScreen/BottomBar/Options/GridOptions/2000"));
+
+        Game.Guess("ZQ");
+        Assert.Equal(8, Game.Balloons);
+        Assert.True(GameObject.Find("/UI Root/Camera/PlayScreen/KidFrame/Kid2").activeSelf);
+    }
+
+    [Fact]
+    public void Job09_SolveALevel_LastLevelGoesBackToTheLevelList()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(4, 1, 2);
+        Game.Solve();
+        Game.Click("NextButton");
+        Assert.True(Game.Visible("ChooseLevelScreen"));
+        Assert.Equal(new[] { 4, 1, 1 }, MyDatabaseManager.loadLastPlayLevelFromDB());
+    }
+
+    [Fact]
+    public void Job10_FinishStageCategoryAndGame_DialogsSaveAndPay()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        // Everything but the last level of the game is solved already.
+        string levels = string.Join(",", Enumerable.Range(1, 14).SelectMany(c => new[] { "(" + c + ",1,1)", "(" + c + ",1,2)", "(" + c + ",2,1)", "(" + c + ",2,2)" }).Where(v => v != "(14,2,2)").ToArray());
+        Game.Sql(MyGameConstants.FILE_GAMESTATE_NAME, "Insert into SolvedLevels values " + levels +
+            "; Insert into SolvedStages values " + string.Join(",", Enumerable.Range(1, 14).SelectMany(c => new[] { "(" + c + ",1)", "(" + c + ",2)" }).Where(v => v != "(14,2)").ToArray()) +
+            "; Insert into SolvedCategories values " + string.Join(",", Enumerable.Range(1, 13).Select(c => "(" + c + ")").ToArray()));
+        Game.Play(14, 2, 2);
+        int coins = Game.Coins;
+        Game.Solve();
+        Game.Click("NextButton");
+        Assert.True(Game.Visible("EndStageDialogBox"));
+        Assert.Equal(coins + 30 + 100, Game.Coins);
+        Game.Back();
+        Assert.True(Game.Visible("EndCategoryDialogBox"));
+        Assert.Equal(coins + 30 + 100 + 100, Game.Coins);
+        Assert.Equal(14, MyDatabaseManager.GetNumberOfSolvedCategoriesFromDB());
+        Game.Click("NextButton");
+        Assert.True(Game.Visible("EndGameDialogBox"));
+        Assert.True(Game.Question.VerifyIfSolvedGameFromDB());
+        Game.Click("NextButton");
+        Assert.True(Game.Visible("StartScreen"));
+        Assert.Equal(coins + 230, Game.Coins);
+    }
+
+    [Fact]
+    public void Job11_LoseALevel_CostsAHeartAndTheAngelRestartsOrLeadsToTheHeartShop()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(1, 1, 1);
+        Game.Guess("BCDEFGIJLP");
+        Assert.Equal(0, Game.Balloons);
+        Assert.Equal(9, MyPlayerPrefsManager.loadHeart());
+        Engine.Run(1);
+        Game.Click("AngelText");
+        Engine.Run(1);
+        Assert.Equal(10, Game.Balloons);
+        Assert.Equal(0, Game.Question.errorCount);
+
+        MyPlayerPrefsManager.saveHeart(1);
+        Game.Guess("BCDEFGIJLP");
+        Assert.Equal(0, MyPlayerPrefsManager.loadHeart());
+        Engine.Run(1);
+        Game.Click("Angel");
+        Assert.Equal(Localization.Get("NoHeart"), Game.Text("MessageDialogBox/Message"));
+        Game.Click("CloseButton");
+        Assert.True(Game.Visible("HeartShopDialogBox"));
+    }
+
+    [Fact]
+    public void Job12_Hints_CostCoinsAfterAConfirm()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(6, 2, 1);
+        int coins = Game.Coins;
+
+        Game.Click("ShowLetterHintButton");
+        Assert.Equal("Show a letter of the answer for 200 coins?", Game.Text("HintDialogBox/Message"));
+        Game.Click("CancelButton");
+        Assert.Equal(coins, Game.Coins);
+        Game.Click("ShowLetterHintButton");
+        Game.Click("OkButton");
+        Assert.Equal(coins - 200, Game.Coins);
+        Assert.Contains("P _ P _ _ _", Program.Show());
+
+        Game.Click("RemoveLetterHintButton");
+        Game.Click("OkButton");
+        Assert.Equal(coins - 250, Game.Coins);
+        Assert.Equal(2, Game.Question.optionSelection.Count(s => s));
+        Assert.Equal(10, Game.Balloons);
+
+        Game.Click("SolveHintButton");
+        Game.Click("OkButton");
+        Assert.Equal(coins - 550 + 30, Game.Coins);
+        Assert.True(Game.Visible("EndLevelDialogBox"));
+
+        // The hints button hides and shows the hint buttons, and the choice is kept.
+        Game.Click("NextButton");
+        Game.Click("HintsButton");
+        Assert.False(Game.Visible("PlayScreen/SolveHintButton"));
+        Assert.Equal(1, MyPlayerPrefsManager.loadShowHintSetting());
+        Game.Click("HintsButton");
+        Assert.True(Game.Visible("PlayScreen/SolveHintButton"));
+    }
+
+    [Fact]
+    public void Job13_Hearts_RegenerateOnePerFiveMinutesUpToTen()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        MyPlayerPrefsManager.saveHeart(8);
+        MyPlayerPrefsManager.saveLastFreeHeartDateTime();
+        Game.Play(1, 1, 1);
+        Assert.Equal("8", Game.Text("PlayScreen/HeartButton/HeartCount"));
+        Assert.Matches(@"^\[4:5\d\]$", Game.Text("PlayScreen/HeartButton/HeartTime"));
+        Engine.Run(300);
+        Assert.Equal(9, MyPlayerPrefsManager.loadHeart());
+        Engine.Run(305);
+        Assert.Equal(10, MyPlayerPrefsManager.loadHeart());
+        Assert.Equal("[MAX]", Game.Text("PlayScreen/HeartButton/HeartTime"));
+    }
+
+    [Fact]
+    public void Job14_HeartShop_BuysPacksWithCoinsOrSendsToTheCoinShop()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(1, 1, 1);
+        Game.Click("HeartButton");
+        Game.Click("HeartPack1Button");
+        Assert.Equal(20, MyPlayerPrefsManager.loadHeart());
+        Assert.Equal(1030 - 250, Game.Coins);
+        Assert.Equal("You got 10 hearts!", Game.Text("ToastMessage/Message"));
+        Assert.False(Game.Visible("HeartShopDialogBox"));
+
+        Game.Click("HeartButton");
+        Game.Click("HeartPack5Button");
+        Assert.Equal(20, MyPlayerPrefsManager.loadHeart());
+        Assert.Equal(Localization.Get("NoCoin"), Game.Text("MessageDialogBox/Message"));
+        Game.Click("CloseButton");
+        Assert.True(Game.Visible("CoinShopDialogBox"));
+    }
+
+    [Fact]
+    public void Job15_CoinShop_VideoFacebookShareAndOfferWall()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Click("CoinShopButton");
+        Game.Click("VideoButton");
+        Assert.Equal(1060, Game.Coins);
+
+        string output = Game.Output(() => Game.Click("FacebookAppShareButton"));
+        Assert.Contains("Facebook: shared", output);
+        Assert.Equal(1310, Game.Coins);
+        Assert.False(UIEventListener.Click(Program.FindClickable("FacebookAppShareButton")));
+        Assert.Contains("Tapjoy: offer wall shown", Game.Output(() => Game.Click("OfferWallButton")));
+        Game.Click("CloseButton");
+        Assert.False(Game.Visible("CoinShopDialogBox"));
+
+        // Shared once: the button stays disabled on the next start.
+        Game.Restart();
+        Game.Click("CoinShopButton");
+        Assert.False(UIEventListener.Click(Program.FindClickable("FacebookAppShareButton")));
+        Assert.Equal(1310, Game.Coins);
+    }
+
+    [Fact]
+    public void Job16_TapjoyCurrencyEarnedElsewhere_IsAddedOnConnect()
+    {
+        Game.Start();
+        Game.Restart(() => Tapjoy.balance = 70);
+        Assert.Equal(1030 + 70, Game.Coins);
+        Assert.Equal(0, Tapjoy.balance);
+    }
+
+    [Fact]
+    public void Job17_ShareAScreenshot_PostsAPngToFacebook()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Play(1, 1, 1);
+        string output = Game.Output(() => Game.Click("ShareButton"));
+        Assert.Contains("Facebook: logged in", output);
+        Assert.Matches(@"Facebook: POST me/photos with [1-9][0-9]* bytes", output);
+    }
+
+    [Fact]
+    public void Job18_SelectLanguage_ChangesLocalizationAndFonts()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        UILabel title = GameObject.Find("/UI Root/Camera/StartScreen/Title").GetComponent<UILabel>();
+        float y = title.transform.localPosition.y;
+        Game.Click("SelectLanguageButton");
+        Assert.Equal(8, GameObject.Find("/UI Root/Camera/SelectLanguageDialogBox").GetComponentsInChildren<UIButton>().Length);
+        Game.Click("KoreanButton");
+        Assert.False(Game.Visible("SelectLanguageDialogBox"));
+        Assert.Equal("Korean", Localization.language);
+        Assert.Equal("Korean", MyPlayerPrefsManager.loadLanguage());
+        Assert.Equal(MyGameConstants.FONT_TITLE_KOREAN, title.trueTypeFont.name);
+        Assert.Equal(y + title.fontSize * MyGameConstants.FONT_TITLE_KOREAN_Y_CHANGE, title.transform.localPosition.y, 3);
+        Game.Click("StartButton");
+        Assert.Equal("카테고리를 고르세요", Game.Text("TopBar/LevelLabel"));
+
+        Game.Back();
+        Game.Click("SelectLanguageButton");
+        Game.Click("FrenchButton");
+        Assert.Equal(MyGameConstants.FONT_TITLE_LATIN, title.trueTypeFont.name);
+        Assert.Equal(y, title.transform.localPosition.y, 3);
+    }
+
+    [Fact]
+    public void Job19_MoreGames_ListsTheCompanysGamesOrAsksForAConnection()
+    {
+        var server = new CompanyServer(0);
+        try
+        {
+            Game.Start(server);
+            Game.Click("CloseButton");
+            Game.Click("MoreGamesButton");
+            MyInAppAdButtonManager[] games = GameObject.Find("/UI Root/Camera/InAppAdScreen").GetComponentsInChildren<MyInAppAdButtonManager>();
+            Assert.Equal(new[] { "1", "2", "3" }, games.Select(g => g.appOrder).ToArray());
+            Assert.Equal("Picture Game", games[1].appName);
+            Assert.Equal("Find the picture\nthat fits the word.", games[1].appDescription);
+            Assert.NotNull(games[1].GetComponentInChildren<UITexture>().mainTexture);
+            Assert.Contains("OpenURL: market://details?id=example.picturegame", Game.Output(() => Game.Click("7001")));
+        }
+        finally { server.Stop(); }
+
+        Game.Start();
+        Game.Click("CloseButton");
+        Game.Click("MoreGamesButton");
+        Assert.True(Game.Visible("InAppAdScreen/Message"));
+        Assert.Equal("Please check your internet connection.", Game.Text("InAppAdScreen/Message"));
+        Assert.Empty(GameObject.Find("/UI Root/Camera/InAppAdScreen").GetComponentsInChildren<MyInAppAdButtonManager>());
+    }
+}
