@@ -46,11 +46,15 @@ namespace TapjoyUnity
 
         public static void SpendCurrency(int amount) { balance -= amount; }
 
+        /// <summary>The video starts now and is watched to its end by the next frame.</summary>
         internal static void WatchVideo()
         {
             if (OnVideoStart != null) OnVideoStart();
-            Console.WriteLine("Tapjoy: video watched");
-            if (OnVideoComplete != null) OnVideoComplete();
+            Engine.AtNextFrame(delegate
+            {
+                Console.WriteLine("Tapjoy: video watched");
+                if (OnVideoComplete != null) OnVideoComplete();
+            });
         }
     }
 

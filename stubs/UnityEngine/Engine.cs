@@ -15,6 +15,7 @@ namespace UnityEngine
         internal static readonly List<Invoke> invokes = new List<Invoke>();
         private static readonly List<Coroutine> coroutines = new List<Coroutine>();
         private static readonly List<Object> toDestroy = new List<Object>();
+        private static readonly List<Action> nextFrame = new List<Action>();
         private static readonly Dictionary<string, MethodInfo[]> methods = new Dictionary<string, MethodInfo[]>();
         private static float fixedTimeLeft;
         internal static int frame;
@@ -30,7 +31,7 @@ namespace UnityEngine
         public static void Reset(string persistentDataPath)
         {
             foreach (GameObject root in roots.ToList()) DestroyNow(root);
-            roots.Clear(); assets.Clear(); invokes.Clear(); coroutines.Clear(); toDestroy.Clear();
+            roots.Clear(); assets.Clear(); invokes.Clear(); coroutines.Clear(); toDestroy.Clear(); nextFrame.Clear();
             Time.time = 0; Time.deltaTime = 0; fixedTimeLeft = 0; frame = 0; QuitRequested = false;
             Application.persistentDataPath = persistentDataPath;
             PlayerPrefs.Load();
@@ -44,6 +45,7 @@ namespace UnityEngine
             frame++;
             Time.deltaTime = dt;
             Time.time += dt;
+            foreach (Action action in nextFrame.ToList()) { nextFrame.Remove(action); action(); }
             foreach (MonoBehaviour s in Running().Where(s => !s.started).ToList())
                 if (IsRunning(s) && !s.started) { s.started = true; Send(s, "Start", null); }
             for (fixedTimeLeft += dt; fixedTimeLeft >= Time.fixedDeltaTime; fixedTimeLeft -= Time.fixedDeltaTime)
@@ -193,6 +195,9 @@ namespace UnityEngine
         {
             invokes.Add(new Invoke { owner = owner, method = method, due = Time.time + time, rate = rate });
         }
+
+        /// <summary>What a device SDK finishes later, such as a video played to its end.</summary>
+        internal static void AtNextFrame(Action action) { nextFrame.Add(action); }
 
         internal static void DestroyAtEndOfFrame(Object obj)
         {
