@@ -13,11 +13,11 @@ public static class Game
     public static string Folder;
 
     /// <summary>A new player; http_proxy points at the server, or at a closed local port.</summary>
-    public static void Start(CompanyServer server = null)
+    public static void Start(CompanyServer server = null, Action beforeStart = null)
     {
         Folder = Path.Combine(Path.GetTempPath(), "wordgame-tests", Guid.NewGuid().ToString("N"));
         Environment.SetEnvironmentVariable("http_proxy", "http://127.0.0.1:" + (server != null ? server.Port : 1));
-        Restart();
+        Restart(beforeStart);
     }
 
     /// <summary>Starts the game again on the same persistent folder.</summary>

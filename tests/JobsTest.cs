@@ -396,3 +396,137 @@ public class JobsTest
         Assert.Empty(GameObject.Find("/UI Root/Camera/InAppAdScreen").GetComponentsInChildren<MyInAppAdButtonManager>());
     }
 }
+
+public class JobsTest2
+{
+    private static MyAdNetworkSelectManager Ads { get { return GameObject.Find("/Managers/AdNetworkSelectManager").GetComponent<MyAdNetworkSelectManager>(); } }
+
+    [Fact]
+    public void Job20_Ads_BannerOfTheServersChoiceAndAnInterstitialEvery45Screens()
+    {
+        var server = new CompanyServer(0);
+        try
+        {
+            string output = Game.Output(() => Game.Start(server));
+            Assert.Contains("Admob: banner 320x50 shown", output);
+            Assert.Equal(MyBannerSizeEnum.Banner_320x50, Ads.SelectedBannerSize);
+            Assert.Equal(72, Ads.AdmobBannerBack.transform.localPosition.y, 3);
+            Assert.Equal("inmobi", Ads.SelectedAdNetworkForInterstitial);
+
+            Game.Click("CloseButton");
+            MyPlayerPrefsManager.saveCountForInterstitial(44);
+            output = Game.Output(() => Game.Click("StartButton"));
+            Assert.Contains("InMobi: interstitial watched and closed", output);
+            Assert.Equal(1, MyPlayerPrefsManager.loadCountForInterstitial());
+        }
+        finally { server.Stop(); }
+
+        MyPlayerPrefsManager.saveAdFree(1);
+        MyPlayerPrefsManager.saveCountForInterstitial(45);
+        string adFree = Game.Output(() => { Game.Restart(); Game.Click("StartButton"); });
+        Assert.DoesNotContain("banner", adFree);
+        Assert.DoesNotContain("interstitial", adFree);
+        Assert.Equal(MyBannerSizeEnum.Empty, Ads.SelectedBannerSize);
+    }
+
+    [Fact]
+    public void Job21_Back_EachScreenGoesBackOneStepAndTheExitDialogQuits()
+    {
+        Game.Start();
+        Game.Back();
+        Assert.False(Game.Visible("DailyFreeCoinDialogBox"));
+        Game.Play(1, 1, 1);
+        Game.Back();
+        Assert.True(Game.Visible("ChooseLevelScreen"));
+        Game.Click("BackButton");
+        Assert.True(Game.Visible("ChooseStageScreen"));
+        Game.Back();
+        Assert.True(Game.Visible("ChooseCategoryScreen"));
+        Game.Back();
+        Assert.True(Game.Visible("StartScreen"));
+        Assert.False(Game.Visible("TopBar"));
+        Game.Click("MoreGamesButton");
+        Game.Back();
+        Assert.True(Game.Visible("StartScreen"));
+
+        Game.Back();
+        Assert.True(Game.Visible("ExitDialogBox"));
+        Game.Click("CancelButton");
+        Assert.False(Game.Visible("ExitDialogBox"));
+        Assert.False(Engine.QuitRequested);
+        Game.Back();
+        Game.Click("ConfirmButton");
+        Assert.True(Engine.QuitRequested);
+    }
+
+    [Fact]
+    public void Job22_ToastMessage_FadesOutAfterThreeSeconds()
+    {
+        Game.Start();
+        GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenToastMessage("Hello");
+        Engine.Run(3);
+        Assert.True(Game.Visible("ToastMessage"));
+        Assert.Equal("Hello", Game.Text("ToastMessage/Message"));
+        Engine.Run(0.6f);
+        Assert.False(Game.Visible("ToastMessage"));
+    }
+
+    [Fact]
+    public void Job23_PauseResume_RefreshesBusyFlagHeartShopAndMoreGames()
+    {
+        Game.Start();
+        Game.Click("CloseButton");
+        MyScreensLoader loader = GameObject.Find("GameManager").GetComponent<MyScreensLoader>();
+        loader.IsBusyCurrentScreenByScreen = true;
+        Engine.Pause(true);
+        Assert.True(loader.IsBusyCurrentScreenByScreen);
+        Engine.Pause(false);
+        Assert.False(loader.IsBusyCurrentScreenByScreen);
+
+        // A closed heart shop takes a close again after a resume.
+        Game.Play(1, 1, 1);
+        Game.Click("HeartButton");
+        GameObject close = GameObject.Find("/UI Root/Camera/HeartShopDialogBox/CloseButton");
+        UIEventListener.Click(close);
+        UIEventListener.Click(close);
+        Engine.Run(1);
+        Assert.False(Game.Visible("HeartShopDialogBox"));
+        Engine.Pause(false);
+        Game.Click("HeartButton");
+        Game.Click("CloseButton");
+        Assert.False(Game.Visible("HeartShopDialogBox"));
+
+        // More games reloads its list on resume: here, still no connection.
+        Game.Back(); Game.Back(); Game.Back(); Game.Back();
+        Game.Click("MoreGamesButton");
+        GameObject.Find("/UI Root/Camera/InAppAdScreen").GetComponent<MyInAppAdManager>().lbl_verifyInternet.SetActive(false);
+        Engine.Pause(false);
+        Assert.True(Game.Visible("InAppAdScreen/Message"));
+    }
+
+    [Fact]
+    public void Job24_MovementController_AcceleratesBrakesAndCallsBackOnArrival()
+    {
+        Game.Start();
+        var mover = Scene.Node(null, "Mover").AddComponent<MovementController>();
+        int arrived = 0;
+        mover.SetCallback(() => arrived++);
+        mover.SetTarget(new Vector3(100, 0, 0));
+        mover.bStop = false;
+        mover.bMoveToTarget = true;
+        float top = 0, last = 0;
+        for (int i = 0; i < 300 && arrived == 0; i++)
+        {
+            Engine.Step(0.02f);
+            float x = mover.transform.position.x;
+            top = Math.Max(top, x - last);
+            last = x;
+        }
+        Assert.Equal(1, arrived);
+        Assert.InRange(mover.transform.position.x, 99, 101);
+        Assert.True(top > 1 && top <= mover.fMaxSpeed);
+        Assert.False(mover.bMoveToTarget);
+        Engine.Run(1);
+        Assert.Equal(1, arrived);
+    }
+}
