@@ -159,18 +159,15 @@ namespace UnityEngine
             }
             MethodInfo method = found.FirstOrDefault(m => m.GetParameters().Length == (arg == null ? 0 : 1)) ?? found.FirstOrDefault();
             if (method == null) return;
-            object result;
             try
             {
-                result = method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { arg });
+                method.Invoke(target, method.GetParameters().Length == 0 ? null : new[] { arg });
             }
             catch (TargetInvocationException e)
             {
                 System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
                 throw;
             }
-            var routine = result as IEnumerator;
-            if (routine != null && name == "Start") StartCoroutine(target, routine);
         }
 
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
@@ -184,7 +181,7 @@ namespace UnityEngine
         private static void Resume(Coroutine c)
         {
             if (!coroutines.Contains(c)) return;
-            if (!c.routine.MoveNext()) { coroutines.Remove(c); c.done = true; return; }
+            if (!c.routine.MoveNext()) { coroutines.Remove(c); return; }
             c.waiting = c.routine.Current;
             c.frame = frame;
             var wait = c.waiting as WaitForSeconds;
@@ -248,7 +245,6 @@ namespace UnityEngine
         internal object waiting;
         internal int frame;
         internal float until;
-        internal bool done;
 
         internal bool Ready()
         {
@@ -256,8 +252,6 @@ namespace UnityEngine
             if (waiting is WaitForSeconds) return Time.time + 1e-4f >= until;
             var www = waiting as WWW;
             if (www != null) return www.isDone;
-            var inner = waiting as Coroutine;
-            if (inner != null) return inner.done;
             return true;
         }
     }

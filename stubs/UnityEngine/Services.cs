@@ -175,7 +175,6 @@ namespace UnityEngine
         public readonly int width, height;
         public Texture2D(int width, int height) { this.width = width; this.height = height; RegisterAsset(); }
         public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-        private Texture2D() : this(1, 1) { }
         public void ReadPixels(Rect source, int destX, int destY) { }
         public void Apply() { }
 
