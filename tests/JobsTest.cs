@@ -397,7 +397,7 @@ public class JobsTest
     }
 }
 
-public class JobsTest2
+public class JobsTest20To24
 {
     private static MyAdNetworkSelectManager Ads { get { return GameObject.Find("/Managers/AdNetworkSelectManager").GetComponent<MyAdNetworkSelectManager>(); } }
 
