@@ -46,11 +46,12 @@ namespace UnityEngine
             Time.deltaTime = dt;
             Time.time += dt;
             foreach (Action action in nextFrame.ToList()) { nextFrame.Remove(action); action(); }
-            foreach (MonoBehaviour s in Running().Where(s => !s.started).ToList())
+            List<MonoBehaviour> running = Running().ToList();
+            foreach (MonoBehaviour s in running)
                 if (IsRunning(s) && !s.started) { s.started = true; Send(s, "Start", null); }
             for (fixedTimeLeft += dt; fixedTimeLeft >= Time.fixedDeltaTime; fixedTimeLeft -= Time.fixedDeltaTime)
-                foreach (MonoBehaviour s in Running().ToList()) if (IsRunning(s)) Send(s, "FixedUpdate", null);
-            foreach (MonoBehaviour s in Running().ToList()) if (IsRunning(s)) Send(s, "Update", null);
+                foreach (MonoBehaviour s in running) if (IsRunning(s)) Send(s, "FixedUpdate", null);
+            foreach (MonoBehaviour s in running) if (IsRunning(s)) Send(s, "Update", null);
             foreach (Invoke i in invokes.Where(i => i.due <= Time.time + 1e-4f).ToList())
             {
                 if (!invokes.Contains(i) || !i.owner) continue;
