@@ -64,9 +64,9 @@ public class MovementController : MonoBehaviour {
 	
 	public void SetDirection(Vector3 vecTarget)
 	{
-		// Exact float compare: only a vector of length exactly 1 is kept as a direction; anything
-		// else is a world point aimed at from the current position.
-		if(vecTarget.magnitude == 1)
+		// A vector of length 1, within float rounding, is kept as a direction; anything else is a
+		// world point aimed at from the current position.
+		if(Mathf.Approximately(vecTarget.magnitude, 1))
 		{
 			vecDirection = vecTarget;
 		}
@@ -214,7 +214,7 @@ public class MovementController : MonoBehaviour {
 		}
 		
 		//Move the object to the movement vector
-		gameObject.transform.Translate(vecMoveAmount);
+		gameObject.transform.Translate(vecMoveAmount, Space.World);
 	}
 	
 	/// <summary>
@@ -247,7 +247,7 @@ public class MovementController : MonoBehaviour {
 		}
 		
 		//Move the object in one direction
-		gameObject.transform.Translate(vecMoveAmount);
+		gameObject.transform.Translate(vecMoveAmount, Space.World);
 	}
 		
 	private void RotateObject(Vector3 vecMoveAmount)

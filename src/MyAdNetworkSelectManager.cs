@@ -113,7 +113,11 @@ public class MyAdNetworkSelectManager : MonoBehaviour {
 			// case-insensitive.
 			string[] temp = webData.text.ToLower().Split('|');
 			SelectedAdNetworkForBanner = temp[0];	
-			SelectedAdNetworkForInterstitial = temp[1];
+			// A reply with no separator keeps the default interstitial network.
+			if(temp.Length > 1)
+			{
+				SelectedAdNetworkForInterstitial = temp[1];
+			}
 			
 		}
 			

@@ -11,6 +11,12 @@ public class MyAdmobManager : MonoBehaviour {
 	{
 		string publisherId = "YOUR_ADMOB_BANNER_UNIT_ID";
 		
+		// The earlier view is removed before a new one takes its place.
+		if(bannerView != null)
+		{
+			bannerView.Destroy();
+		}
+		
 		// Sizes map to AdSize Banner, IABBanner and Leaderboard; any other value builds no new
 		// view.
 		switch(bannerSize)
@@ -52,6 +58,10 @@ public class MyAdmobManager : MonoBehaviour {
 		
 		// A new interstitial each call; it shows itself once loaded, so one call is enough to
 		// display it.
+		if(interstitial != null)
+		{
+			interstitial.Destroy();
+		}
 		interstitial = new GoogleMobileAds.Api.InterstitialAd(publisherId);
 		
 		interstitial.AdLoaded += HandleInterstitialLoaded;

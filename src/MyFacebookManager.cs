@@ -65,8 +65,7 @@ public class MyFacebookManager : MonoBehaviour {
     private void FacebookInitializeForShareScreenShot()
     {
         Debug.Log("Facebook. FacebookInitialize()");
-        // Init continues to login, and login's callback takes the screenshot whatever the login
-        // result.
+        // Init continues to login, and login's callback takes the screenshot once logged in.
         FB.Init(FacebookLoginForShareScreenShot, OnHideUnity);
     }
 
@@ -124,11 +123,14 @@ public class MyFacebookManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Overload with the FB.Login callback signature, so login can continue straight to the feed.
+    /// Overload with the FB.Login callback signature, so a login that succeeds continues to the feed.
     /// </summary>
     private void FacebookFeed(FBResult result)
     {
-        FacebookFeed();
+        if (FB.IsLoggedIn)
+        {
+            FacebookFeed();
+        }
     }
 
     private void GiveCoinsForFacebookAppShare(FBResult response)
@@ -142,7 +144,10 @@ public class MyFacebookManager : MonoBehaviour {
 
     private void FacebookTakeScreenshot(FBResult result)
     {
-        StartCoroutine(TakeScreenshot());
+        if (FB.IsLoggedIn)
+        {
+            StartCoroutine(TakeScreenshot());
+        }
     }
 
     private void FacebookTakeScreenshot()
@@ -164,12 +169,13 @@ public class MyFacebookManager : MonoBehaviour {
         tex.ReadPixels(new Rect(0, 0, width, height), 0, 0);
         tex.Apply();
         byte[] screenshot = tex.EncodeToPNG();
+        Destroy(tex);
 
         
         var wwwForm = new WWWForm();
         // The PNG goes as multipart form data, which FB.API posts to me/photos.
         wwwForm.AddBinaryData("image", screenshot, "InteractiveConsole.png");
-        wwwForm.AddField("message", "herp derp.  I did a thing!  Did I do this right?");
+        wwwForm.AddField("message", Localization.Get("AppDescription") + " " + MyGameConstants.APP_WEB_URL);
 
         FB.API("me/photos", HttpMethod.POST, TakeScreenshotCallback, wwwForm);
     }

@@ -108,6 +108,7 @@ public class MyHeartShopScreenManager : MonoBehaviour
     }
     private void HeartPack4ButtonOnClick(GameObject GO_received)
     {
+        GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
         ExecuteBuyEnergy(2500, 135);
     }
     private void HeartPack5ButtonOnClick(GameObject GO_received)

@@ -121,7 +121,8 @@ public class MyPlayScreenManager : MonoBehaviour {
 				}
 			}
 			MyPlayerPrefsManager.saveHeart(numHearts);
-			MyPlayerPrefsManager.saveLastFreeHeartDateTime();
+			// Keeps the part of an interval already waited for the next heart.
+			MyPlayerPrefsManager.saveLastFreeHeartDateTime(seconds % (60 * 5));
 			seconds = MyPlayerPrefsManager.secondsFromLastFreeEnergy();
 		} 
 		if (numHearts < 10) {
@@ -612,7 +613,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 				}
 				
 				for (int j = 0; j < wordLength; j++) {
-					if ((numberOfLetterPerLine - currentLetterCount) == 0) {
+					if ((numberOfLetterPerLine - currentLetterCount) <= 0) {
 						//pula de linha
 						currentAnswerTable.GetComponent<UITable>().Reposition();
 						currentAnswerBackTable.GetComponent<UITable>().Reposition();

@@ -35,10 +35,10 @@ public class MyPlayerPrefsManager
         return PlayerPrefs.GetString("lastFreeHeartDateTime1");
     }
 
-    public static void saveLastFreeHeartDateTime()
+    public static void saveLastFreeHeartDateTime(long secondsAgo = 0)
     {
-        string dateFormat = "MM-dd-yy hh:mm:ss"; 
-        string now = DateTime.Now.ToString(dateFormat);
+        string dateFormat = "MM-dd-yy HH:mm:ss"; 
+        string now = DateTime.Now.AddSeconds(-secondsAgo).ToString(dateFormat, CultureInfo.InvariantCulture);
         PlayerPrefs.SetString("lastFreeHeartDateTime1", now);
     }
 
@@ -56,7 +56,7 @@ public class MyPlayerPrefsManager
     {
         try
         {
-            string dateFormat = "MM-dd-yy hh:mm:ss";
+            string dateFormat = "MM-dd-yy HH:mm:ss";
             string stringEnd = loadLastFreeHeartDateTime();
             if (stringEnd.Equals(string.Empty))
             {
@@ -65,13 +65,14 @@ public class MyPlayerPrefsManager
             }
             DateTime end = DateTime.ParseExact(stringEnd, dateFormat, System.Globalization.CultureInfo.InvariantCulture);        
             System.DateTime temp = System.DateTime.Now;
-            string stringStart = temp.ToString(dateFormat);
+            string stringStart = temp.ToString(dateFormat, CultureInfo.InvariantCulture);
             DateTime start = DateTime.ParseExact(stringStart, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
             
             return Math.Abs((start.Ticks / 10000 - end.Ticks / 10000) / 1000);
         }
         catch (Exception)
         {
+            saveLastFreeHeartDateTime();
             return 0;
         }
     }

@@ -343,11 +343,11 @@ public class MyScreensLoader : MonoBehaviour
         System.GC.Collect();  //Frees memory caused by newly unreferenced objects.
         Resources.UnloadUnusedAssets(); //Frees memory caused by unused asset
         
-        //Frees Memory caused by scene Objects
-        Texture2D[] allObjects = Object.FindObjectsOfType<Texture2D>();
-        foreach (Texture2D objectToWork in allObjects)
+        //Frees Memory caused by the textures of the screen being hidden, not by those still shown
+        UITexture[] allObjects = screen.GetComponentsInChildren<UITexture>();
+        foreach (UITexture objectToWork in allObjects)
         {
-            Object.Destroy(objectToWork);
+            Object.Destroy(objectToWork.mainTexture);
         }
 
         TweenAlpha tempAnimation = TweenAlpha.Begin(screen, 0.3f, 0f);
@@ -387,11 +387,18 @@ public class MyScreensLoader : MonoBehaviour
         tw.gameObject.SetActive(false);
     }
 
+    private Coroutine toastAnimation;
+
     public void OpenToastMessage(string message)
     {
         this.ToastMessage.SetActive(true);
         this.ToastMessage.GetComponentInChildren<UILabel>().text = message;
-        this.StartCoroutine(this.AnimateToastMessage());
+        // A newer message restarts the three seconds, so the earlier fade-out cannot hide it.
+        if (this.toastAnimation != null)
+        {
+            this.StopCoroutine(this.toastAnimation);
+        }
+        this.toastAnimation = this.StartCoroutine(this.AnimateToastMessage());
     }
 
     IEnumerator AnimateToastMessage()

@@ -49,11 +49,13 @@ public class MyTapjoyManager : MonoBehaviour
 	
 	public void ShowInterstitial()
 	{
-		if(Placement_Interstitial.IsContentAvailable())
+		if(Placement_Interstitial != null && Placement_Interstitial.IsContentAvailable())
 		{
 			if(Placement_Interstitial.IsContentReady())
 			{
 				Placement_Interstitial.ShowContent();
+				// Shown content is used up, so the next one is requested now.
+				Placement_Interstitial.RequestContent();
 			}
 			else
 			{
@@ -68,11 +70,13 @@ public class MyTapjoyManager : MonoBehaviour
 	
 	public void PlayVideo()
 	{
-		if(Placement_Video.IsContentAvailable())
+		if(Placement_Video != null && Placement_Video.IsContentAvailable())
 		{
 			if(Placement_Video.IsContentReady())
 			{
 				Placement_Video.ShowContent();
+				// Shown content is used up, so the next one is requested now.
+				Placement_Video.RequestContent();
 				payVideo = true;
 			}
 			else

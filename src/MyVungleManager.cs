@@ -4,6 +4,8 @@ public class MyVungleManager : MonoBehaviour
 {
 	public MyVideoAdManager VideoAdManager;
 	
+	private bool payVideo;
+	
 	void Start()
 	{
 		VungleAndroid.init("YOUR_VUNGLE_APP_ID");
@@ -44,7 +46,11 @@ public class MyVungleManager : MonoBehaviour
 	
 	void onAdEndEvent()
 	{
-		VideoAdManager.giveCoinsForPlayingVideo();
+		if(payVideo)
+		{
+			VideoAdManager.giveCoinsForPlayingVideo();
+		}
+		payVideo = false;
 	}
 	
 	void onCachedAdAvailableEvent()
@@ -55,5 +61,7 @@ public class MyVungleManager : MonoBehaviour
 	void onVideoViewEvent(double watched, double length)
 	{
 		Debug.Log("My Vungle onVideoViewEvent. watched: " + watched + ", length: " + length);
+		// The ad can be closed early; a view of 80% of the video or more counts as complete.
+		payVideo = watched >= length * 0.8;
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using TapjoyUnity;
 using UnityEngine;
 using Xunit;
@@ -278,6 +279,19 @@ public class JobsTest
         Engine.Run(305);
         Assert.Equal(10, MyPlayerPrefsManager.loadHeart());
         Assert.Equal("[MAX]", Game.Text("PlayScreen/HeartButton/HeartTime"));
+
+        // Twelve hours and five minutes ago, on a device whose time separator is a dot.
+        CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+        try
+        {
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("fi-FI");
+            MyPlayerPrefsManager.saveHeart(3);
+            PlayerPrefs.SetString("lastFreeHeartDateTime1", DateTime.Now.AddMinutes(-12 * 60 - 5).ToString("MM-dd-yy HH:mm:ss", CultureInfo.InvariantCulture));
+            Game.Back();
+            Game.Click("6001");
+            Assert.Equal(10, MyPlayerPrefsManager.loadHeart());
+        }
+        finally { Thread.CurrentThread.CurrentCulture = culture; }
     }
 
     [Fact]
@@ -343,6 +357,7 @@ public class JobsTest
         string output = Game.Output(() => Game.Click("ShareButton"));
         Assert.Contains("Facebook: logged in", output);
         Assert.Matches(@"Facebook: POST me/photos with [1-9][0-9]* bytes", output);
+        Assert.Contains("message: " + Localization.Get("AppDescription") + " " + MyGameConstants.APP_WEB_URL, output);
     }
 
     [Fact]
@@ -528,5 +543,26 @@ public class JobsTest20To24
         Assert.False(mover.bMoveToTarget);
         Engine.Run(1);
         Assert.Equal(1, arrived);
+
+        // Turning toward its motion, it still moves along its world path.
+        var turner = Scene.Node(null, "Turner").AddComponent<MovementController>();
+        turner.SetCallback(() => arrived++);
+        turner.SetTarget(new Vector3(0, 100, 0));
+        turner.bRotatetoDirection = true;
+        turner.bStop = false;
+        turner.bMoveToTarget = true;
+        for (int i = 0; i < 300 && arrived == 1; i++) Engine.Step(0.02f);
+        Assert.Equal(2, arrived);
+        Assert.InRange(turner.transform.position.y, 99, 101);
+
+        // A normalized direction is followed as a direction, whatever its rounding.
+        var runner = Scene.Node(null, "Runner").AddComponent<MovementController>();
+        runner.transform.position = new Vector3(50, 0, 0);
+        runner.SetDirection(new Vector3(1, 2, 0).normalized);
+        runner.bStop = false;
+        runner.bMoveToDirection = true;
+        Engine.Run(1);
+        Assert.True(runner.transform.position.x > 50);
+        Assert.InRange(runner.transform.position.y / (runner.transform.position.x - 50), 1.99f, 2.01f);
     }
 }

@@ -49,21 +49,26 @@ public class RulesTest
         FlurryAndroid.hasFill = false;
         Assert.Contains("AdColony: rewarded video watched", Game.Output(() => Game.Click("VideoButton")));
         AdColony.hasFill = false;
+        VungleAndroid.skipped = true;
+        Assert.Contains("Vungle: video skipped", Game.Output(() => Game.Click("VideoButton")));
+        Assert.Equal(1030 + 30, Game.Coins);
+        VungleAndroid.skipped = false;
         Assert.Contains("Vungle: video watched", Game.Output(() => Game.Click("VideoButton")));
         VungleAndroid.hasFill = false;
         Assert.Contains("Tapjoy: video watched", Game.Output(() => Game.Click("VideoButton")));
-        Assert.Equal(1030 + 90, Game.Coins);
+        Assert.Contains("Tapjoy: video watched", Game.Output(() => Game.Click("VideoButton")));
+        Assert.Equal(1030 + 120, Game.Coins);
 
-        Game.Restart(() => Tapjoy.hasFill = false);
+        // Offline, Tapjoy never connects and has no placement.
+        Game.Restart(() => Tapjoy.online = false);
         Game.Click("CoinShopButton");
         FlurryAndroid.hasFill = false; AdColony.hasFill = false; VungleAndroid.hasFill = false;
         Game.Click("VideoButton");
         Assert.Equal("No more videos today. Try again tomorrow.", Game.Text("ToastMessage/Message"));
-        Assert.Equal(1120, Game.Coins);
+        Assert.Equal(1150, Game.Coins);
 
         Game.Restart();
         Game.Click("CoinShopButton");
-        Game.Click("VideoButton");
         Game.Click("VideoButton");
         Assert.Equal(1180, Game.Coins);
         Game.Click("VideoButton");

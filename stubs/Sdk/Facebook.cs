@@ -57,7 +57,7 @@ namespace Facebook
         {
             int bytes = 0;
             foreach (byte[] file in formData.files.Values) bytes += file.Length;
-            Console.WriteLine("Facebook: " + method + " " + query + " with " + bytes + " bytes");
+            Console.WriteLine("Facebook: " + method + " " + query + " with " + bytes + " bytes, message: " + formData.fields["message"]);
             if (callback != null) callback(new FBResult("{\"id\":\"1\"}"));
         }
     }

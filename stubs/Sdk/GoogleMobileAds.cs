@@ -46,6 +46,7 @@ namespace GoogleMobileAds.Api
         }
 
         public void Show() { Console.WriteLine("Admob: banner " + size.width + "x" + size.height + " shown"); }
+        public void Destroy() { Console.WriteLine("Admob: banner removed"); }
     }
 
     public class InterstitialAd
@@ -63,5 +64,6 @@ namespace GoogleMobileAds.Api
         public bool IsLoaded() { return loaded; }
 
         public void Show() { Console.WriteLine("Admob: interstitial watched and closed"); loaded = false; }
+        public void Destroy() { loaded = false; }
     }
 }

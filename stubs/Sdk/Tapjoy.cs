@@ -1,5 +1,6 @@
 // Stand-in for the Tapjoy SDK: prints what it does and raises the game's events. The currency
-// balance is a static value starting at 0; placements have content unless the fill switch is off.
+// balance is a static value starting at 0; placements have content unless the fill switch is off,
+// and shown content is used up until the next request.
 using System;
 using UnityEngine;
 
@@ -23,15 +24,18 @@ namespace TapjoyUnity
         public static bool hasFill = true;
         /// <summary>Currency earned elsewhere, as the Tapjoy server keeps it.</summary>
         public static int balance;
+        /// <summary>Whether Connect reaches the Tapjoy service.</summary>
+        public static bool online = true;
         public static bool IsConnected { get; private set; }
 
         static Tapjoy()
         {
-            Engine.Resetting += delegate { hasFill = true; balance = 0; IsConnected = false; };
+            Engine.Resetting += delegate { hasFill = true; balance = 0; online = true; IsConnected = false; };
         }
 
         public static void Connect()
         {
+            if (!online) { Console.WriteLine("Tapjoy: no connection"); return; }
             IsConnected = true;
             Console.WriteLine("Tapjoy: connected");
             if (OnConnectSuccess != null) OnConnectSuccess();
@@ -82,6 +86,7 @@ namespace TapjoyUnity
 
         public void ShowContent()
         {
+            ready = false;
             if (name == "VideoPlacement") Tapjoy.WatchVideo();
             else Console.WriteLine("Tapjoy: " + name + " shown and closed");
         }

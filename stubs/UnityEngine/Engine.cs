@@ -179,6 +179,8 @@ namespace UnityEngine
             return c;
         }
 
+        internal static void StopCoroutine(Coroutine c) { coroutines.Remove(c); }
+
         private static void Resume(Coroutine c)
         {
             if (!coroutines.Contains(c)) return;

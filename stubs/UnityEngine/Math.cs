@@ -104,6 +104,8 @@ namespace UnityEngine
     {
         public static float Sign(float f) { return f >= 0 ? 1 : -1; }
         public static float Clamp01(float f) { return f < 0 ? 0 : f > 1 ? 1 : f; }
+        /// <summary>Equal within float rounding: a millionth of the larger value, or of 1.</summary>
+        public static bool Approximately(float a, float b) { return Math.Abs(a - b) <= 1e-6f * Math.Max(1f, Math.Max(Math.Abs(a), Math.Abs(b))); }
     }
 
     public static class Random

@@ -204,6 +204,7 @@ namespace UnityEngine
         internal bool started;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
+        public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(i => i.owner == this); }
         public AudioSource audio { get { return GetComponent<AudioSource>(); } }
@@ -259,6 +260,8 @@ namespace UnityEngine
 
         /// <summary>Moves in the object's own space.</summary>
         public void Translate(Vector3 translation) { position = position + rotation * translation; }
+
+        public void Translate(Vector3 translation, Space relativeTo) { position = position + (relativeTo == Space.World ? translation : rotation * translation); }
     }
 
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]

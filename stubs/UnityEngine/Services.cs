@@ -19,6 +19,7 @@ namespace UnityEngine
     }
 
     public enum KeyCode { None, Escape }
+    public enum Space { World, Self }
 
     public static class Input
     {
