@@ -258,9 +258,7 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Moves in the object's own space.</summary>
-        public void Translate(Vector3 translation) { position = position + rotation * translation; }
-
+        /// <summary>Moves in world space or in the object's own, rotated space.</summary>
         public void Translate(Vector3 translation, Space relativeTo) { position = position + (relativeTo == Space.World ? translation : rotation * translation); }
     }
 
