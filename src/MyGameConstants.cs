@@ -83,8 +83,7 @@ public class MyGameConstants {
     public static string DB_CONNECTION_STRING_FILE_GAMESTATE;
     public static string DB_CONNECTION_STRING_FILE_HINT;
     /// <summary>
-    /// MyGameManager.Start grants the literals 1000 coins and 10 hearts on first run, matching
-    /// COIN_FIRST_TIME and MAX_HEART. Change them together.
+    /// MyGameManager.Start grants COIN_FIRST_TIME coins and MAX_HEART hearts on first run.
     /// </summary>
     public const int COIN_FIRST_TIME = 1000;
     public const int COIN_FREE_PER_DAY = 30;

@@ -10,8 +10,8 @@ public class MyGameManager : MonoBehaviour {
         // launch rather than being skipped.
         if (MyPlayerPrefsManager.loadZeroIfFirstTime() == 0)
         {
-            MyPlayerPrefsManager.saveCoin(1000);
-            MyPlayerPrefsManager.saveHeart(10);
+            MyPlayerPrefsManager.saveCoin(MyGameConstants.COIN_FIRST_TIME);
+            MyPlayerPrefsManager.saveHeart(MyGameConstants.MAX_HEART);
             MyPlayerPrefsManager.saveZeroIfFirstTime(1);
         }
 

@@ -78,7 +78,7 @@ public class MyInAppAdManager : MonoBehaviour {
 		string[] ads = adString.Split('|');
 		for(int i = 0; i < ads.Length/4; i++){
 			var obj = NGUITools.AddChild(grid, LblAdOrder_Prefab);
-			obj.name = (7000+i).ToString();
+			obj.name = (MyGameConstants.PREFIX_IP_APP_AD_ID + i).ToString();
 			MyInAppAdButtonManager adButton = obj.GetComponent<MyInAppAdButtonManager>();
 
 			adButton.appOrder = (i + 1).ToString();

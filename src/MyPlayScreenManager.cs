@@ -53,15 +53,15 @@ public class MyPlayScreenManager : MonoBehaviour {
 	private bool clickDisabled = false;
 	private bool angelClickDisabled = false;
 	
-	private int heartTimeCountVar = (60 * 5);
+	private int heartTimeCountVar = MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS;
 	
 	public void restartTimerTask() {
 		InvokeRepeating("HeartTimeCount", 0, 1);
 	}
 	
 	public void HeartTimeCount() {
-		int seconds = (int) heartTimeCountVar % 60;
-		int minutes = (int) heartTimeCountVar / 60;
+		int seconds = heartTimeCountVar % 60;
+		int minutes = heartTimeCountVar / 60;
 		HeartTimeLabel.text = string.Format("[{0:0}:{1:00}]",
 			minutes, seconds);
 		
@@ -70,9 +70,8 @@ public class MyPlayScreenManager : MonoBehaviour {
 			hearts = hearts + 1;
 			MyPlayerPrefsManager.saveHeart(hearts);
 			MyPlayerPrefsManager.saveLastFreeHeartDateTime();
-			heartTimeCountVar = (60 * 5);
-			if (hearts >= 10) {
-				// 10 = max hearts
+			heartTimeCountVar = MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS;
+			if (hearts >= MyGameConstants.MAX_HEART) {
 				// if max hearts, stop timer
 				CancelInvoke();
 			}
@@ -85,15 +84,15 @@ public class MyPlayScreenManager : MonoBehaviour {
 	private void RefreshHeartLabel() {
 		int count = MyPlayerPrefsManager.loadHeart();
 		HeartCountLabel.text = count.ToString();
-		if (count >= 10) {
-			HeartTimeLabel.text = "[MAX]";
+		if (count >= MyGameConstants.MAX_HEART) {
+			HeartTimeLabel.text = MyGameConstants.MAX_HEART_TEXT;
 		}
 	}
 	
 	public void StopTimerAndSetMaxText() {
 		CancelInvoke();
 		HeartCountLabel.text = MyPlayerPrefsManager.loadHeart().ToString();
-		HeartTimeLabel.text = "[MAX]";
+		HeartTimeLabel.text = MyGameConstants.MAX_HEART_TEXT;
 	}
 	
 	public void SetTimer() {
@@ -103,30 +102,29 @@ public class MyPlayScreenManager : MonoBehaviour {
 		
 		int labelHeartsToAdd = 0;
 		try {
-			labelHeartsToAdd = (int) (seconds/(60*5));
+			labelHeartsToAdd = (int) (seconds/MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS);
 		} catch (Exception) {
 			labelHeartsToAdd = 5;
 		}
 		
 		int numHearts = MyPlayerPrefsManager.loadHeart();
 		if (labelHeartsToAdd >= 1) {
-			if (numHearts <= 10) {					
+			if (numHearts <= MyGameConstants.MAX_HEART) {					
 				int total = labelHeartsToAdd + numHearts;	
-				if (total >= 10) {
-					// 10 = max hearts
+				if (total >= MyGameConstants.MAX_HEART) {
 					// if max hearts, do not regenerate 
-					numHearts = 10;
+					numHearts = MyGameConstants.MAX_HEART;
 				} else {
 					numHearts += labelHeartsToAdd;
 				}
 			}
 			MyPlayerPrefsManager.saveHeart(numHearts);
 			// Keeps the part of an interval already waited for the next heart.
-			MyPlayerPrefsManager.saveLastFreeHeartDateTime(seconds % (60 * 5));
+			MyPlayerPrefsManager.saveLastFreeHeartDateTime(seconds % MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS);
 			seconds = MyPlayerPrefsManager.secondsFromLastFreeEnergy();
 		} 
-		if (numHearts < 10) {
-			heartTimeCountVar = (60 * 5) - (int) (seconds % (60 * 5));
+		if (numHearts < MyGameConstants.MAX_HEART) {
+			heartTimeCountVar = MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS - (int) (seconds % MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS);
 			CancelInvoke();
 			restartTimerTask();
 		}
@@ -231,7 +229,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 	void optionsOnClick_start (GameObject receivedObj, bool removeRemoveLetterHint) {
 		MyOptionButton ob = receivedObj.GetComponentInChildren<MyOptionButton>();
 		ob.clicked = true;
-		QuestionManager.optionSelection[ int.Parse(ob.id)-2000 ] = true;
+		QuestionManager.optionSelection[ int.Parse(ob.id) - MyGameConstants.PREFIX_OPTION_ID ] = true;
 		verifyIfLetterInAnswer(ob.text, removeRemoveLetterHint);
 	}
 	
@@ -250,8 +248,8 @@ public class MyPlayScreenManager : MonoBehaviour {
 			if ( QuestionManager.answerInString[i].ToString().Equals(letter)) {
 				foundLetter = true;
 				QuestionManager.answerSelection[i] = true;
-				GameObject AnswerButton = GameObject.Find( (1000+i).ToString());
-				GameObject AnswerBack = GameObject.Find( (1500+i).ToString());
+				GameObject AnswerButton = GameObject.Find( (MyGameConstants.PREFIX_ANSWER_ID + i).ToString());
+				GameObject AnswerBack = GameObject.Find( (MyGameConstants.PREFIX_ANSWER_BACK_ID + i).ToString());
 				TweenTransform tt = TweenTransform.Begin(AnswerButton, 0.01f, AnswerButton.transform, AnswerBack.transform);
 				tt.delay = 0.01f;
 				tt.Play(true);
@@ -319,7 +317,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 	
 	void showLostLevel() {
 		int hearts = MyPlayerPrefsManager.loadHeart();
-		if (hearts == 10) { // 10 = max hearts
+		if (hearts == MyGameConstants.MAX_HEART) {
 			//start new interval
 			MyPlayerPrefsManager.saveLastFreeHeartDateTime();
 		} //else do not need to start new interval
@@ -469,9 +467,9 @@ public class MyPlayScreenManager : MonoBehaviour {
 	{        
 		for (int i = 0; i < NumberOfOptions; i++) {
 			if (i < QuestionManager.optionsLength) {
-				OptionBacks[i].name = (3000+i).ToString();
+				OptionBacks[i].name = (MyGameConstants.PREFIX_OPTION_BACK_ID + i).ToString();
 				TweenScale.Begin(OptionBacks[i], 0f, new Vector3(1f, 1f, 1f));
-			    OptionButtons[i].name = (2000+i).ToString();
+			    OptionButtons[i].name = (MyGameConstants.PREFIX_OPTION_ID + i).ToString();
 				TweenTransform.Begin(OptionButtons[i], 0f, OptionBacks[i].transform);
 				MyOptionButton ob = OptionButtons[i].GetComponentInChildren<MyOptionButton>();
 				ob.id = OptionButtons[i].name;
@@ -580,14 +578,14 @@ public class MyPlayScreenManager : MonoBehaviour {
 				if (firstTime) {
 					if (makeASmallLine) {
 						GameObject answerButton = NGUITools.AddChild(currentAnswerTable, btn_answer_button);
-						answerButton.name = (1000 + letterCount).ToString();
+						answerButton.name = (MyGameConstants.PREFIX_ANSWER_ID + letterCount).ToString();
 						answerButton.transform.localScale = scaleSmall;
-						((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).text = QuestionManager.answerInString[letterCount].ToString();
+						answerButton.GetComponent<MyAnswerButton>().text = QuestionManager.answerInString[letterCount].ToString();
 						
 						answerButton.SetActive(false);
 						
 						GameObject answerBack = NGUITools.AddChild(currentAnswerBackTable, btn_answer_back);
-						answerBack.name = (1500 + letterCount).ToString();
+						answerBack.name = (MyGameConstants.PREFIX_ANSWER_BACK_ID + letterCount).ToString();
 						answerBack.transform.localScale = scaleSmall;
 						
 						answerBack.SetActive(false);
@@ -597,14 +595,14 @@ public class MyPlayScreenManager : MonoBehaviour {
 					} else {
 						GameObject answerButton = NGUITools.AddChild( currentAnswerTable, btn_answer_button );
 						answerButton.transform.localScale = scaleMedian;
-						answerButton.name = (1000 + letterCount).ToString();
-						((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).text = QuestionManager.answerInString[letterCount].ToString();
+						answerButton.name = (MyGameConstants.PREFIX_ANSWER_ID + letterCount).ToString();
+						answerButton.GetComponent<MyAnswerButton>().text = QuestionManager.answerInString[letterCount].ToString();
 						
 						answerButton.SetActive(false);
 						
 						GameObject answerBack = NGUITools.AddChild( currentAnswerBackTable, btn_answer_back );
 						answerBack.transform.localScale = scaleMedian;
-						answerBack.name = (1500 + letterCount).ToString();
+						answerBack.name = (MyGameConstants.PREFIX_ANSWER_BACK_ID + letterCount).ToString();
 						
 						answerBack.SetActive(false);
 						
@@ -626,13 +624,13 @@ public class MyPlayScreenManager : MonoBehaviour {
 					}
 					
 					GameObject answerButton = NGUITools.AddChild( currentAnswerTable, btn_answer_button );
-					answerButton.name = (1000 + letterCount).ToString();
+					answerButton.name = (MyGameConstants.PREFIX_ANSWER_ID + letterCount).ToString();
 					answerButton.transform.localScale = scaleBig;
-					((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).text = QuestionManager.answerInString[letterCount].ToString();
-					((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).visible = false;
+					answerButton.GetComponent<MyAnswerButton>().text = QuestionManager.answerInString[letterCount].ToString();
+					answerButton.GetComponent<MyAnswerButton>().visible = false;
 					
 					GameObject answerBack = NGUITools.AddChild( currentAnswerBackTable, btn_answer_back );
-					answerBack.name = (1500 + letterCount).ToString();
+					answerBack.name = (MyGameConstants.PREFIX_ANSWER_BACK_ID + letterCount).ToString();
 					answerBack.transform.localScale = scaleBig;
 					
 					letterCount++;
@@ -650,14 +648,14 @@ public class MyPlayScreenManager : MonoBehaviour {
 					if (firstTime) {
 						if (makeASmallLine) {
 							GameObject answerButton = NGUITools.AddChild( currentAnswerTable, btn_answer_button );
-							answerButton.name = (1000 + letterCount).ToString();
+							answerButton.name = (MyGameConstants.PREFIX_ANSWER_ID + letterCount).ToString();
 							answerButton.transform.localScale = scaleSmall;
-							((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).text = QuestionManager.answerInString[letterCount].ToString();
+							answerButton.GetComponent<MyAnswerButton>().text = QuestionManager.answerInString[letterCount].ToString();
 							
 							answerButton.SetActive(false);
 							
 							GameObject answerBack = NGUITools.AddChild( currentAnswerBackTable, btn_answer_back );
-							answerBack.name = (1500 + letterCount).ToString();
+							answerBack.name = (MyGameConstants.PREFIX_ANSWER_BACK_ID + letterCount).ToString();
 							answerBack.transform.localScale = scaleSmall;
 							
 							answerBack.SetActive(false);
@@ -666,14 +664,14 @@ public class MyPlayScreenManager : MonoBehaviour {
 							makeASmallLine = false;
 						} else {
 							GameObject answerButton = NGUITools.AddChild( currentAnswerTable, btn_answer_button );
-							answerButton.name = (1000 + letterCount).ToString();
+							answerButton.name = (MyGameConstants.PREFIX_ANSWER_ID + letterCount).ToString();
 							answerButton.transform.localScale = scaleMedian;
-							((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).text = QuestionManager.answerInString[letterCount].ToString();
+							answerButton.GetComponent<MyAnswerButton>().text = QuestionManager.answerInString[letterCount].ToString();
 							
 							answerButton.SetActive(false);
 
 							GameObject answerBack = NGUITools.AddChild( currentAnswerBackTable, btn_answer_back );
-							answerBack.name = (1500 + letterCount).ToString();
+							answerBack.name = (MyGameConstants.PREFIX_ANSWER_BACK_ID + letterCount).ToString();
 							answerBack.transform.localScale = scaleMedian;
 							
 							answerBack.SetActive(false);
@@ -684,13 +682,13 @@ public class MyPlayScreenManager : MonoBehaviour {
 					
 					for (int j = 0; j < wordLength; j++) {
 						GameObject answerButton = NGUITools.AddChild( currentAnswerTable, btn_answer_button );
-						answerButton.name = (1000 + letterCount).ToString();
+						answerButton.name = (MyGameConstants.PREFIX_ANSWER_ID + letterCount).ToString();
 						answerButton.transform.localScale = scaleBig;
-						((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).text = QuestionManager.answerInString[letterCount].ToString();
-						((MyAnswerButton)answerButton.GetComponent<MyAnswerButton>()).visible = false;
+						answerButton.GetComponent<MyAnswerButton>().text = QuestionManager.answerInString[letterCount].ToString();
+						answerButton.GetComponent<MyAnswerButton>().visible = false;
 
 						GameObject answerBack = NGUITools.AddChild( currentAnswerBackTable, btn_answer_back );
-						answerBack.name = (1500 + letterCount).ToString();
+						answerBack.name = (MyGameConstants.PREFIX_ANSWER_BACK_ID + letterCount).ToString();
 						answerBack.transform.localScale = scaleBig;
 						
 						letterCount++;
@@ -730,11 +728,11 @@ public class MyPlayScreenManager : MonoBehaviour {
 			return;
 		}
 		int coins = MyPlayerPrefsManager.loadCoin();
-		if (coins >= 200) {
+		if (coins >= MyGameConstants.COIN_HINT_SHOW_LETTER) {
 			//if there is an option that is not correct, show it 
 			//and deducts coins if there is any option
 			if (executeHintShowLetter_start()) {
-				MyPlayerPrefsManager.saveCoin(coins-200);
+				MyPlayerPrefsManager.saveCoin(coins - MyGameConstants.COIN_HINT_SHOW_LETTER);
 				RefreshCoinText();
 				VerifyAnswer();
 			}
@@ -770,10 +768,10 @@ public class MyPlayScreenManager : MonoBehaviour {
 			return;
 		}
 		int coins = MyPlayerPrefsManager.loadCoin();
-		if (coins >= 50) {
+		if (coins >= MyGameConstants.COIN_HINT_REMOVE_LETTER) {
 			//deducts coins if an option is removed
 			if (executeHintRemoveLetter_start()) {
-				MyPlayerPrefsManager.saveCoin(coins-50);
+				MyPlayerPrefsManager.saveCoin(coins - MyGameConstants.COIN_HINT_REMOVE_LETTER);
 				RefreshCoinText();
 			} else {
 				MyMessageDialogBoxManager messageDialogBoxManager = MessageDialogBox.GetComponent<MyMessageDialogBoxManager>();
@@ -848,9 +846,9 @@ public class MyPlayScreenManager : MonoBehaviour {
 			return;
 		}
 		int coins = MyPlayerPrefsManager.loadCoin();
-		if (coins >= 300) {
+		if (coins >= MyGameConstants.COIN_HINT_SOLVE_QUESTION) {
 			try {
-				MyPlayerPrefsManager.saveCoin(coins-300);
+				MyPlayerPrefsManager.saveCoin(coins - MyGameConstants.COIN_HINT_SOLVE_QUESTION);
 				RefreshCoinText();
 				ShowEndLevelDialogBox();
 			} catch (Exception) {
@@ -971,7 +969,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
         MyHintDialogBoxManager hintDialogBoxManager = HintDialogBox.GetComponent<MyHintDialogBoxManager>();
         hintDialogBoxManager.TitleText = Localization.Get("HintSolveTitle");
-        hintDialogBoxManager.MessageText = string.Format(Localization.Get("HintSolveMessage"), 300.ToString ());
+        hintDialogBoxManager.MessageText = string.Format(Localization.Get("HintSolveMessage"), MyGameConstants.COIN_HINT_SOLVE_QUESTION.ToString ());
         hintDialogBoxManager.HintType = MyHintEnum.HINT_SOLVE_QUESTION;
         hintDialogBoxManager.dialogBoxDelegate = executeHintSolveQuestion;
         GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenDialogBox(MyScreensEnum.HintDialogBox);
@@ -985,7 +983,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
         MyHintDialogBoxManager hintDialogBoxManager = HintDialogBox.GetComponent<MyHintDialogBoxManager>();
         hintDialogBoxManager.TitleText = Localization.Get("HintShowLetterTitle");
-        hintDialogBoxManager.MessageText = string.Format(Localization.Get("HintShowLetterMessage"), 200.ToString ());
+        hintDialogBoxManager.MessageText = string.Format(Localization.Get("HintShowLetterMessage"), MyGameConstants.COIN_HINT_SHOW_LETTER.ToString ());
         hintDialogBoxManager.HintType = MyHintEnum.HINT_SHOW_LETTER;
         hintDialogBoxManager.dialogBoxDelegate = executeHintShowLetter;
         GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenDialogBox(MyScreensEnum.HintDialogBox);
@@ -999,7 +997,7 @@ public class MyPlayScreenManager : MonoBehaviour {
 		GameObject.Find("SoundManager").GetComponent<MySoundManager>().PlaySoundClick();
         MyHintDialogBoxManager hintDialogBoxManager = HintDialogBox.GetComponent<MyHintDialogBoxManager>();
         hintDialogBoxManager.TitleText = Localization.Get("HintRemoveLetterTitle");
-        hintDialogBoxManager.MessageText = string.Format(Localization.Get("HintRemoveLetterMessage"), 50.ToString ());
+        hintDialogBoxManager.MessageText = string.Format(Localization.Get("HintRemoveLetterMessage"), MyGameConstants.COIN_HINT_REMOVE_LETTER.ToString ());
         hintDialogBoxManager.HintType = MyHintEnum.HINT_REMOVE_LETTER;
         hintDialogBoxManager.dialogBoxDelegate = executeHintRemoveLetter;
         GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenDialogBox(MyScreensEnum.HintDialogBox);

@@ -142,7 +142,7 @@ public class MyScreensLoader : MonoBehaviour
     {
         if (this.IsOpenDialogBox)
         {
-            return; ;
+            return;
         }
 
         switch (SelectedDialogBox)
@@ -323,7 +323,7 @@ public class MyScreensLoader : MonoBehaviour
 
 
         int interstitialCounter = MyPlayerPrefsManager.loadCountForInterstitial();
-        if (interstitialCounter >= 45)
+        if (interstitialCounter >= MyGameConstants.ADMOB_NUMBER_SCREENS_FOR_INTERSTITIAL)
         {
             this.AdNetworkSelectManager.ShowInterstitial();
             MyPlayerPrefsManager.saveCountForInterstitial(1);

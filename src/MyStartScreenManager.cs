@@ -79,7 +79,7 @@ public class MyStartScreenManager : MonoBehaviour
 		lastSaved_String = MyPlayerPrefsManager.loadLastFreeCoinDateTime();
 		if(lastSaved_String.Equals(string.Empty))
 		{
-			MyPlayerPrefsManager.saveCoin(currentCoin + 30);
+			MyPlayerPrefsManager.saveCoin(currentCoin + MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(dailyFreeCoin_String);
 			return true;
 		}
@@ -88,7 +88,7 @@ public class MyStartScreenManager : MonoBehaviour
 		
 		if(lastSaved_DateTime.Date < dailyFreeCoin_DateTime.Date)
 		{
-			MyPlayerPrefsManager.saveCoin(currentCoin + 30);
+			MyPlayerPrefsManager.saveCoin(currentCoin + MyGameConstants.COIN_FREE_PER_DAY);
 			MyPlayerPrefsManager.saveLastFreeCoinDateTime(dailyFreeCoin_String);
 			return true;
 		}

@@ -53,10 +53,10 @@ public class MyVideoAdManager : MonoBehaviour
 	public void giveCoinsForPlayingVideo()
 	{
 		int currentCoin = MyPlayerPrefsManager.loadCoin();
-		MyPlayerPrefsManager.saveCoin(currentCoin + 30);
+		MyPlayerPrefsManager.saveCoin(currentCoin + MyGameConstants.COIN_WATCH_VIDEO);
 		if(TopBarCoinLabel != null && TopBarCoinLabel.enabled)
 		{
-			TopBarCoinLabel.text = (currentCoin+30).ToString();
+			TopBarCoinLabel.text = (currentCoin + MyGameConstants.COIN_WATCH_VIDEO).ToString();
 		}
 		
 		MyPlayerPrefsManager.saveVideoPlayTimes(MyPlayerPrefsManager.loadVideoPlayTimes() + 1); //increments 1
@@ -95,7 +95,7 @@ public class MyVideoAdManager : MonoBehaviour
 		}
 		
 		int videoTimes = MyPlayerPrefsManager.loadVideoPlayTimes();
-		if(videoTimes < 5)
+		if(videoTimes < MyGameConstants.MAX_VIDEO_PLAY_PER_DAY)
 		{
 			return true;
 		}
