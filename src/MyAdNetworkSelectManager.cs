@@ -20,16 +20,16 @@ public class MyAdNetworkSelectManager : MonoBehaviour {
 	/// Toggle for the banner fallback: the first failure switches network, the next failure only
 	/// resets the flag, so networks do not bounce endlessly.
 	/// </summary>
-	bool alreadyTriedIBanner = false;
+	bool alreadyTriedBanner = false;
 	public void ShowBanner_TryAnother(string from)
 	{
-		if(alreadyTriedIBanner==true)
+		if(alreadyTriedBanner==true)
 		{
-			alreadyTriedIBanner=false;
+			alreadyTriedBanner=false;
 		}
 		else
 		{
-			alreadyTriedIBanner=true;
+			alreadyTriedBanner=true;
 			// Only flurry and inmobi swap with each other; any other name sets the flag and shows
 			// nothing.
 			if(from.Equals("flurry"))
@@ -111,12 +111,12 @@ public class MyAdNetworkSelectManager : MonoBehaviour {
 			
 			// Expects "banner|interstitial"; lowercasing makes the name matching below
 			// case-insensitive.
-			string[] temp = webData.text.ToLower().Split('|');
-			SelectedAdNetworkForBanner = temp[0];	
+			string[] adNetworks = webData.text.ToLower().Split('|');
+			SelectedAdNetworkForBanner = adNetworks[0];	
 			// A reply with no separator keeps the default interstitial network.
-			if(temp.Length > 1)
+			if(adNetworks.Length > 1)
 			{
-				SelectedAdNetworkForInterstitial = temp[1];
+				SelectedAdNetworkForInterstitial = adNetworks[1];
 			}
 			
 		}

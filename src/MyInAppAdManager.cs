@@ -55,7 +55,7 @@ public class MyInAppAdManager : MonoBehaviour {
 
 	private IEnumerator loadAdsNew(){
 		WWWForm form = new WWWForm();
-		form.AddField("platform", "1");
+		form.AddField("platform", MyGameConstants.IN_APP_AD_PLATFORM);
 		form.AddField("language", Localization.language);
 		WWW InAppAdData = new WWW("http://dratavan.com/in_app_ad.php", form);
 		
@@ -78,7 +78,7 @@ public class MyInAppAdManager : MonoBehaviour {
 		string[] ads = adString.Split('|');
 		for(int i = 0; i < ads.Length/4; i++){
 			var obj = NGUITools.AddChild(grid, LblAdOrder_Prefab);
-			obj.name = (MyGameConstants.PREFIX_IP_APP_AD_ID + i).ToString();
+			obj.name = (MyGameConstants.PREFIX_IN_APP_AD_ID + i).ToString();
 			MyInAppAdButtonManager adButton = obj.GetComponent<MyInAppAdButtonManager>();
 
 			adButton.appOrder = (i + 1).ToString();

@@ -43,9 +43,9 @@ public class MyLevelButtonManager : MonoBehaviour {
 	private void ChangeImage(){
 		// Get image
 		string path = "Textures/" + _Image;
-		Texture2D tly = (Texture2D)Resources.Load(path);
+		Texture2D levelImage = (Texture2D)Resources.Load(path);
 		// Replace screen's image
 		UITexture my_texture = gameObject.GetComponentInChildren<UITexture>();
-		my_texture.mainTexture = (Texture)tly;
+		my_texture.mainTexture = levelImage;
 	}
 }

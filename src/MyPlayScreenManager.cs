@@ -100,22 +100,22 @@ public class MyPlayScreenManager : MonoBehaviour {
 		// Calculate hearts regenerated and timer value
 		long seconds = MyPlayerPrefsManager.secondsFromLastFreeEnergy();
 		
-		int labelHeartsToAdd = 0;
+		int heartsToAdd = 0;
 		try {
-			labelHeartsToAdd = (int) (seconds/MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS);
+			heartsToAdd = (int) (seconds/MyGameConstants.HEART_RECHARGE_TIME_IN_SECONDS);
 		} catch (Exception) {
-			labelHeartsToAdd = 5;
+			heartsToAdd = 5;
 		}
 		
 		int numHearts = MyPlayerPrefsManager.loadHeart();
-		if (labelHeartsToAdd >= 1) {
+		if (heartsToAdd >= 1) {
 			if (numHearts <= MyGameConstants.MAX_HEART) {					
-				int total = labelHeartsToAdd + numHearts;	
+				int total = heartsToAdd + numHearts;	
 				if (total >= MyGameConstants.MAX_HEART) {
 					// if max hearts, do not regenerate 
 					numHearts = MyGameConstants.MAX_HEART;
 				} else {
-					numHearts += labelHeartsToAdd;
+					numHearts += heartsToAdd;
 				}
 			}
 			MyPlayerPrefsManager.saveHeart(numHearts);

@@ -64,8 +64,7 @@ public class MyPlayerPrefsManager
                 stringEnd = loadLastFreeHeartDateTime();
             }
             DateTime end = DateTime.ParseExact(stringEnd, dateFormat, System.Globalization.CultureInfo.InvariantCulture);        
-            System.DateTime temp = System.DateTime.Now;
-            string stringStart = temp.ToString(dateFormat, CultureInfo.InvariantCulture);
+            string stringStart = System.DateTime.Now.ToString(dateFormat, CultureInfo.InvariantCulture);
             DateTime start = DateTime.ParseExact(stringStart, dateFormat, System.Globalization.CultureInfo.InvariantCulture);
             
             return Math.Abs((start.Ticks / 10000 - end.Ticks / 10000) / 1000);

@@ -365,10 +365,10 @@ public class MyScreensLoader : MonoBehaviour
         tempAnimation.style = UITweener.Style.Once;
         tempAnimation.Play(true);
 
-        TweenScale tempAnimation2 = TweenScale.Begin(screen, 0.3f, new Vector3(1f, 1f, 1f));
-        tempAnimation2.from = new Vector3(0f, 0f, 0f);
-        tempAnimation2.method = UITweener.Method.BounceIn;
-        tempAnimation2.Play(true);
+        TweenScale scaleAnimation = TweenScale.Begin(screen, 0.3f, new Vector3(1f, 1f, 1f));
+        scaleAnimation.from = new Vector3(0f, 0f, 0f);
+        scaleAnimation.method = UITweener.Method.BounceIn;
+        scaleAnimation.Play(true);
 
         screen.SetActive(true);
     }

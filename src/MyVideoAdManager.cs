@@ -64,33 +64,33 @@ public class MyVideoAdManager : MonoBehaviour
 	
 	public bool verifyIfPlayVideo()
 	{
-		DateTime dailyFreeCoin_DateTime, lastSaved_DateTime;
-		string dailyFreeCoin_String, lastSaved_String;
+		DateTime now_DateTime, lastSaved_DateTime;
+		string now_String, lastSaved_String;
 		string format = "MM-dd-yy hh:mm:ss";
 		
-		dailyFreeCoin_String = DateTime.Now.ToString(format, CultureInfo.InvariantCulture);
-		dailyFreeCoin_DateTime = DateTime.ParseExact(dailyFreeCoin_String, format, CultureInfo.InvariantCulture);
+		now_String = DateTime.Now.ToString(format, CultureInfo.InvariantCulture);
+		now_DateTime = DateTime.ParseExact(now_String, format, CultureInfo.InvariantCulture);
 		
 		//if first time playing
 		lastSaved_String = MyPlayerPrefsManager.loadLastVideoDateTime();
 		if(lastSaved_String.Equals(string.Empty))
 		{
 			MyPlayerPrefsManager.saveVideoPlayTimes(0);
-			MyPlayerPrefsManager.saveLastVideoDateTime(dailyFreeCoin_String);
+			MyPlayerPrefsManager.saveLastVideoDateTime(now_String);
 			return true;
 		}
 		
 		lastSaved_DateTime = DateTime.ParseExact(lastSaved_String, format, CultureInfo.InvariantCulture);
 		
-		if(lastSaved_DateTime.Date < dailyFreeCoin_DateTime.Date)
+		if(lastSaved_DateTime.Date < now_DateTime.Date)
 		{
 			MyPlayerPrefsManager.saveVideoPlayTimes(0);
-			MyPlayerPrefsManager.saveLastVideoDateTime(dailyFreeCoin_String);
+			MyPlayerPrefsManager.saveLastVideoDateTime(now_String);
 			return true;
 		}
-		else if(lastSaved_DateTime.Date > dailyFreeCoin_DateTime.Date)
+		else if(lastSaved_DateTime.Date > now_DateTime.Date)
 		{
-			MyPlayerPrefsManager.saveLastVideoDateTime(dailyFreeCoin_String);
+			MyPlayerPrefsManager.saveLastVideoDateTime(now_String);
 			return false;
 		}
 		
