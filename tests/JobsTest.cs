@@ -11,7 +11,7 @@ using Xunit;
 public class JobsTest
 {
     [Fact]
-    public void Job01_Launch_GrantsCoinsAndHeartsOnceAndCopiesTheDatabases()
+    public void Launch_GrantsCoinsAndHeartsOnceAndCopiesTheDatabases()
     {
         Game.Start();
         Assert.False(Game.Visible("SplashScreen"));
@@ -33,7 +33,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job02_DailyFreeCoins_OncePerDay()
+    public void DailyFreeCoins_OncePerDay()
     {
         Game.Start();
         Assert.True(Game.Visible("DailyFreeCoinDialogBox"));
@@ -60,7 +60,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job03_SoundOnOff_KeptInPrefs()
+    public void SoundOnOff_KeptInPrefs()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -79,7 +79,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job04_ChooseCategory_ShowsSolvedOfAllLevelsForEachCategory()
+    public void ChooseCategory_ShowsSolvedOfAllLevelsForEachCategory()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -97,7 +97,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job05_ChooseStage_ShowsTheCategorysStagesAndLeadsToThatStagesLevels()
+    public void ChooseStage_ShowsTheCategorysStagesAndLeadsToThatStagesLevels()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -119,7 +119,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job06_ChooseLevel_ClickPlaysThatLevel()
+    public void ChooseLevel_ClickPlaysThatLevel()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -131,7 +131,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job07_Continue_ResumesTheLastPlayedLevel()
+    public void Continue_ResumesTheLastPlayedLevel()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -143,7 +143,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job08_PlayAQuestion_RightLetterShowsWrongLetterPopsABalloon()
+    public void PlayAQuestion_RightLetterShowsWrongLetterPopsABalloon()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -163,7 +163,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job09_SolveALevel_LastLevelGoesBackToTheLevelList()
+    public void SolveALevel_LastLevelGoesBackToTheLevelList()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -175,7 +175,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job10_FinishStageCategoryAndGame_DialogsSaveAndPay()
+    public void FinishStageCategoryAndGame_DialogsSaveAndPay()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -203,7 +203,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job11_LoseALevel_CostsAHeartAndTheAngelRestartsOrLeadsToTheHeartShop()
+    public void LoseALevel_CostsAHeartAndTheAngelRestartsOrLeadsToTheHeartShop()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -228,7 +228,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job12_Hints_CostCoinsAfterAConfirm()
+    public void Hints_CostCoinsAfterAConfirm()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -265,7 +265,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job13_Hearts_RegenerateOnePerFiveMinutesUpToTen()
+    public void Hearts_RegenerateOnePerFiveMinutesUpToTen()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -295,7 +295,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job14_HeartShop_BuysPacksWithCoinsOrSendsToTheCoinShop()
+    public void HeartShop_BuysPacksWithCoinsOrSendsToTheCoinShop()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -316,7 +316,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job15_CoinShop_VideoFacebookShareAndOfferWall()
+    public void CoinShop_VideoFacebookShareAndOfferWall()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -340,7 +340,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job16_TapjoyCurrencyEarnedElsewhere_IsAddedOnConnect()
+    public void TapjoyCurrencyEarnedElsewhere_IsAddedOnConnect()
     {
         Game.Start();
         Game.Restart(() => Tapjoy.balance = 70);
@@ -349,7 +349,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job17_ShareAScreenshot_PostsAPngToFacebook()
+    public void ShareAScreenshot_PostsAPngToFacebook()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -361,7 +361,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job18_SelectLanguage_ChangesLocalizationAndFonts()
+    public void SelectLanguage_ChangesLocalizationAndFonts()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -386,7 +386,7 @@ public class JobsTest
     }
 
     [Fact]
-    public void Job19_MoreGames_ListsTheCompanysGamesOrAsksForAConnection()
+    public void MoreGames_ListsTheCompanysGamesOrAsksForAConnection()
     {
         var server = new CompanyServer(0);
         try
@@ -410,14 +410,11 @@ public class JobsTest
         Assert.Equal("Please check your internet connection.", Game.Text("InAppAdScreen/Message"));
         Assert.Empty(GameObject.Find("/UI Root/Camera/InAppAdScreen").GetComponentsInChildren<MyInAppAdButtonManager>());
     }
-}
 
-public class JobsTest20To24
-{
     private static MyAdNetworkSelectManager Ads { get { return GameObject.Find("/Managers/AdNetworkSelectManager").GetComponent<MyAdNetworkSelectManager>(); } }
 
     [Fact]
-    public void Job20_Ads_BannerOfTheServersChoiceAndAnInterstitialEvery45Screens()
+    public void Ads_BannerOfTheServersChoiceAndAnInterstitialEvery45Screens()
     {
         var server = new CompanyServer(0);
         try
@@ -445,7 +442,7 @@ public class JobsTest20To24
     }
 
     [Fact]
-    public void Job21_Back_EachScreenGoesBackOneStepAndTheExitDialogQuits()
+    public void Back_EachScreenGoesBackOneStepAndTheExitDialogQuits()
     {
         Game.Start();
         Game.Back();
@@ -475,7 +472,7 @@ public class JobsTest20To24
     }
 
     [Fact]
-    public void Job22_ToastMessage_FadesOutAfterThreeSeconds()
+    public void ToastMessage_FadesOutAfterThreeSeconds()
     {
         Game.Start();
         GameObject.Find("GameManager").GetComponent<MyScreensLoader>().OpenToastMessage("Hello");
@@ -487,7 +484,7 @@ public class JobsTest20To24
     }
 
     [Fact]
-    public void Job23_PauseResume_RefreshesBusyFlagHeartShopAndMoreGames()
+    public void PauseResume_RefreshesBusyFlagHeartShopAndMoreGames()
     {
         Game.Start();
         Game.Click("CloseButton");
@@ -520,7 +517,7 @@ public class JobsTest20To24
     }
 
     [Fact]
-    public void Job24_MovementController_AcceleratesBrakesAndCallsBackOnArrival()
+    public void MovementController_AcceleratesBrakesAndCallsBackOnArrival()
     {
         Game.Start();
         var mover = Scene.Node(null, "Mover").AddComponent<MovementController>();
