@@ -18,13 +18,8 @@ public class MyDatabaseManager
         dbConnection.Open();
     }
 
-    public SqliteDataReader ExecuteQuery(string sqlQuery)
-    {
-        return ExecuteQuery(sqlQuery, new object[0]);
-    }
-
     /// <summary>
-    /// Values are bound in order to the parameters @p0, @p1, ... of the query.
+    /// Values, if any, are bound in order to the parameters @p0, @p1, ... of the query.
     /// </summary>
     public SqliteDataReader ExecuteQuery(string sqlQuery, params object[] values)
     {
